@@ -35,6 +35,8 @@ public class MainMenu : MonoBehaviour {
 		
 		finnishb = GameObject.Find("fibutton").GetComponent<ClickButton>();
 		englishb = GameObject.Find("enbutton").GetComponent<ClickButton>();
+		unlockbutton = GameObject.Find("unlockbutton");
+		restorebutton = GameObject.Find("restorebutton");
 		
 		bool socialenabled = false;
 		

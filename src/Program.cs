@@ -51,6 +51,13 @@ public class Program : MonoBehaviour
 	
 	public static void LoadLatestExercise()
 	{
+		sceneryNumber = PlayerPrefs.GetInt("sceneryNumber", sceneryNumber);
+		scanProgramNumber = PlayerPrefs.GetInt("scanProgramNumber", scanProgramNumber);
+		durationSelectionNumber = PlayerPrefs.GetInt("durationSelectionNumber", durationSelectionNumber);
+		random = PlayerPrefs.GetInt("random", random ? 1 : 0) == 1;
+		ting = PlayerPrefs.GetInt("ting", ting ? 1 : 0) == 1;
+		mute = PlayerPrefs.GetInt("mute", mute ? 1 : 0) == 1;
+		languageCode = PlayerPrefs.GetString("languageCode", languageCode);
 	}
 	
 	public GameObject avatar;

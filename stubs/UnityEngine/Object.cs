@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions
 	{
-		RequireReceiver,
-		DontRequireReceiver
+		RequireReceiver
 	}
 
 	public class Object

@@ -83,12 +83,9 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			}
+			labels.Clear();
 			foreach (string message in new[] { "Update", "LateUpdate", "OnGUI" })
 			{
-				if (message == "OnGUI")
-				{
-					labels.Clear();
-				}
 				foreach (MonoBehaviour b in now)
 				{
 					if (Runs(b) && b.started)

@@ -1,5 +1,4 @@
 // A stand-in for the Unity engine: objects, components and game objects, not the real ones.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -23,6 +23,7 @@ public class BodyScanProgram : MonoBehaviour {
     private List<Step> currentProgram;
     internal int step = 0;
     private DateTime currentStepStartTime;
+    private DateTime pausedAt;
 
     private State state = State.Playing;
 
@@ -260,7 +261,15 @@ public class BodyScanProgram : MonoBehaviour {
     public void stay() {
         if (frozeon) return;
 
-        state = (state == State.Paused) ? State.Playing : State.Paused;
+        state = (state == State.Paused) ? (quitbutton.GetComponent<AudioSource>().clip != null ? State.Narrating : State.Playing) : State.Paused;
+
+        // The pause holds the step's time and its narration.
+        if (state == State.Paused) {
+            quitbutton.GetComponent<AudioSource>().Pause();
+        } else {
+            currentStepStartTime += DateTime.Now - pausedAt;
+            quitbutton.GetComponent<AudioSource>().UnPause();
+        }
 
         UpdatePlayPauseButtons();
     }
@@ -276,6 +285,7 @@ public class BodyScanProgram : MonoBehaviour {
         if (frozeon) return;
 
         loopindicator.SetActive(state == State.Paused);
+        if (state == State.Paused) pausedAt = DateTime.Now;
     }
 
     private enum State { Playing, Paused, FastRewing, FastForward, Narrating, CameraMoving }
@@ -4279,7 +4289,8 @@ public class BodyScanProgram : MonoBehaviour {
         if (frozeon) return;
 
         if (quitbutton.GetComponent<AudioSource>().clip != null) {
-            if (quitbutton.GetComponent<AudioSource>().isPlaying) return;
+            // A source disabled by the app's pause holds its narration.
+            if (quitbutton.GetComponent<AudioSource>().isPlaying || !quitbutton.GetComponent<AudioSource>().enabled) return;
 
             Resources.UnloadAsset(quitbutton.GetComponent<AudioSource>().clip);
             quitbutton.GetComponent<AudioSource>().clip = null;

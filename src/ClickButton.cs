@@ -66,6 +66,16 @@ public class ClickButton : MonoBehaviour
 		
 		UserTouch.RegisterTouchable(this.gameObject);
 	}
+
+	void Update()
+	{
+		// A touched button that doesn't stay down, and that no selector group holds, pops back up once the timer fires.
+		if( touchednow && IsDown && !StaysDown && group.Length == 0 && tmr.HasTriggered )
+		{
+			this.touchednow = false;
+			this.IsDown = false;
+		}
+	}
 						
 	public void OnTouched()
 	{		

@@ -59,7 +59,7 @@ public class OldMelmebexInput : MonoBehaviour
 		switch(which.ToLower())
 		{
 			case "jump":
-				result = jump;
+				result = result || jump;
 				break;	
 			default:
 				break;
@@ -141,7 +141,7 @@ public class OldMelmebexInput : MonoBehaviour
 		
 		movementtouches = false;		
 		
-		if(Input.GetMouseButtonDown(0))
+		if(Input.GetMouseButton(0))
 		{			
 			movementtouches = true;
 		

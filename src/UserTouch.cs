@@ -66,7 +66,7 @@ public class UserTouch {
             tapCount = t.tapCount;
             phase = t.phase;
             deltaScreenPosition = Vector2.zero;
-            deltaTime = Time.time;
+            deltaTime = t.deltaTime;
             fingerId = t.fingerId;
             screenPosition = t.position;
             if (!touchInstances.ContainsKey(fingerId)) {
@@ -566,6 +566,9 @@ public class UserTouch {
     public static void Reset()
     {
         // Excluded areas are kept. Initialize clears them too.
+        foreach (UserTouch t in touchInstances.Values) {
+            t.ShutDownParticles();
+        }
         touchInstances.Clear();
         touchables.Clear();
     }

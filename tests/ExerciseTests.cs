@@ -24,6 +24,14 @@ public class ExerciseTests : IDisposable
 		get { return Engine.guiLabels.Single(); }
 	}
 
+	void StartPainfulThoughtsWithAGoodSparkle(int stepDuration)
+	{
+		Program.scanProgramNumber = 10;
+		game.Start(5);
+		GameObject.Find("PainfulThoughts").GetComponent<PainfulThoughts>().stepDuration = stepDuration;
+		game.host.Run("click chest");
+	}
+
 	[Fact]
 	public void BodyScanPlaysTingAndWaitsForTheNarrationOfItsStep()
 	{
@@ -100,6 +108,9 @@ public class ExerciseTests : IDisposable
 		Assert.Null(GameObject.Find("loopindicator"));
 		game.host.Run("click goforwards");
 		Assert.StartsWith("Step:1 at (x:10, y:550", Label);
+		Thread.Sleep(300);
+		game.host.Frame();
+		Assert.False(Game.Down("goforwards"));
 		Quaternion turn = GameObject.Find("loopindicator").transform.localRotation;
 		game.host.Frame();
 		Assert.NotEqual(turn.eulerAngles, GameObject.Find("loopindicator").transform.localRotation.eulerAngles);
@@ -110,6 +121,25 @@ public class ExerciseTests : IDisposable
 		Assert.NotNull(GameObject.Find("loopindicator"));
 		game.host.Run("click quitbutton");
 		Assert.Equal(0, Engine.level);
+	}
+
+	[Fact]
+	public void PauseHoldsTheStepsTimeAndItsNarration()
+	{
+		StartPainfulThoughtsWithAGoodSparkle(1);
+		game.host.Run("click legs 2");
+		game.host.Run("click playbutton");
+		game.host.Run("click pause");
+		Thread.Sleep(1200);
+		game.host.Run("click pause");
+		Assert.StartsWith("Step:0", Label);
+		Game.Clip("Resources/10/painfulthoughtsEN/2.wav", 5f);
+		game.host.Run("click goforwards");
+		game.host.Run("click pause");
+		game.host.Run("click pause");
+		Assert.False(Narration.isPlaying);
+		game.host.Run("click pause");
+		Assert.True(Narration.isPlaying);
 	}
 
 	[Fact]
@@ -136,6 +166,7 @@ public class ExerciseTests : IDisposable
 		game.host.Run("resume");
 		Assert.Equal(30, Application.targetFrameRate);
 		Assert.True(Narration.enabled);
+		Assert.NotNull(Narration.clip);
 		game.host.Frame();
 		Assert.True(Time.time > time);
 	}
@@ -157,10 +188,7 @@ public class ExerciseTests : IDisposable
 	[Fact]
 	public void PainfulThoughtsPlaysStepsBuiltFromTheSparkles()
 	{
-		Program.scanProgramNumber = 10;
-		game.Start(5);
-		GameObject.Find("PainfulThoughts").GetComponent<PainfulThoughts>().stepDuration = 0;
-		game.host.Run("click chest");
+		StartPainfulThoughtsWithAGoodSparkle(0);
 		game.host.Run("click playbutton");
 		Assert.Null(GameObject.Find("goback"));
 		game.host.Run("click belly 3");

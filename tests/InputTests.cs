@@ -148,12 +148,21 @@ public class InputTests : IDisposable
 		Input.buttonsDown.Add("Fire1");
 		Assert.Equal(0.5f, OldMelmebexInput.GetAxisRaw("Horizontal"));
 		Assert.True(OldMelmebexInput.GetButtonDown("Fire1"));
+		Input.buttonsDown.Add("Jump");
+		Assert.True(OldMelmebexInput.GetButtonDown("Jump"));
 		Input.touches = new[] { new Touch { deltaPosition = new Vector2(-3, 2) } };
 		Assert.Equal(-1f, OldMelmebexInput.GetAxisRaw("Horizontal"));
 		Assert.Equal(1f, OldMelmebexInput.GetAxisRaw("Vertical"));
 		Input.axes.Clear();
 		Input.buttonsDown.Clear();
 		Assert.False(OldMelmebexInput.GetButtonDown("Fire1"));
+		new GameObject("old").AddComponent<OldMelmebexInput>();
+		Input.touches = new Touch[0];
+		Press(true);
+		Input.mousePosition += new Vector3(-20, 10, 0);
+		Press(true);
+		Assert.Equal(-1f, OldMelmebexInput.GetAxisRaw("Horizontal"));
+		Assert.Equal(1f, OldMelmebexInput.GetAxisRaw("Vertical"));
 	}
 }
 

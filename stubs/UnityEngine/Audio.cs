@@ -20,13 +20,14 @@ namespace UnityEngine
 	{
 		private AudioClip playing;
 		private float startedAt;
+		private float pausedAt = -1f;
 
 		public AudioClip clip { get; set; }
 		public bool mute { get; set; }
 
 		public bool isPlaying
 		{
-			get { return enabled && playing != null && Time.time - startedAt < playing.length; }
+			get { return enabled && playing != null && pausedAt < 0 && Time.time - startedAt < playing.length; }
 		}
 
 		public void Play()
@@ -35,6 +36,7 @@ namespace UnityEngine
 			{
 				playing = clip;
 				startedAt = Time.time;
+				pausedAt = -1f;
 				Engine.Print("audio: " + clip.name);
 			}
 		}
@@ -42,6 +44,24 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = null;
+		}
+
+		// A paused clip goes on from where it was.
+		public void Pause()
+		{
+			if (pausedAt < 0)
+			{
+				pausedAt = Time.time;
+			}
+		}
+
+		public void UnPause()
+		{
+			if (pausedAt >= 0)
+			{
+				startedAt += Time.time - pausedAt;
+				pausedAt = -1f;
+			}
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

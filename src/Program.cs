@@ -75,7 +75,7 @@ public class Program : MonoBehaviour
 	{
 		if( s > 0)
 		{				
-			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Application.runInBackground = true;
 			Application.targetFrameRate = (int)s;
@@ -83,7 +83,7 @@ public class Program : MonoBehaviour
 		}
 		else
 		{
-			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			Application.runInBackground = true;
 			Application.targetFrameRate = 0;
 			Time.timeScale = 0;
@@ -109,7 +109,7 @@ public class Program : MonoBehaviour
 	
 	public static void OnApplicationQuit()
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 	
 	public static void Begin(System.Type type)

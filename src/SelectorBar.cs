@@ -42,12 +42,10 @@ public class SelectorBar : MonoBehaviour
 				break;			
 		}
 		
-		Component[] possibles = this.GetComponentsInChildren<ClickButton>();
+		ClickButton[] possibles = this.GetComponentsInChildren<ClickButton>();
 		
-		foreach(Component possible in possibles)
+		foreach(ClickButton clb in possibles)
 		{
-			ClickButton clb = (ClickButton)possible;
-			
 			if(this.BelongsToMyGroup( clb )  && !clb.Parameter.Equals(param))
 			{
 				clb.IsDown = false;			
@@ -69,12 +67,10 @@ public class SelectorBar : MonoBehaviour
 	{
 		string p = n.ToString().ToLower();
 		
-		Component[] possibles = this.GetComponentsInChildren<ClickButton>();
+		ClickButton[] possibles = this.GetComponentsInChildren<ClickButton>();
 		
-		foreach(Component possible in possibles)
+		foreach(ClickButton clb in possibles)
 		{
-			ClickButton clb = (ClickButton)possible;
-			
 			if(this.BelongsToMyGroup( clb ))
 			{			
 				if( !clb.Parameter.ToLower().Equals( p ) )
@@ -93,12 +89,10 @@ public class SelectorBar : MonoBehaviour
 	{
 		string val = null;
 		
-		Component[] possibles = this.GetComponentsInChildren<ClickButton>();
+		ClickButton[] possibles = this.GetComponentsInChildren<ClickButton>();
 		
-		foreach(Component possible in possibles)
+		foreach(ClickButton clb in possibles)
 		{
-			ClickButton clb = (ClickButton)possible;
-			
 			if(this.BelongsToMyGroup( clb ) && clb.IsDown)
 			{			
 				val = clb.Parameter;

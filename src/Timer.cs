@@ -18,7 +18,7 @@ public class Timer {
 
 	public Timer(float ms, bool addRandomness, bool useSpeedFactor) {
 		// With addRandomness, adds a random extra below half of ms: 200 gives a value from 200 up to just under 300.
-		this.msecs = ms + (addRandomness ? (float) ((new Random().NextDouble() * ((double) ms / 2.0))) : 0f);
+		this.msecs = ms + (addRandomness ? (float) (new Random().NextDouble() * (ms / 2.0)) : 0f);
 		if (useSpeedFactor) {
             this.msecs = this.msecs / GetSpeedFactor();
         }

@@ -38,8 +38,6 @@ public class MainMenu : MonoBehaviour {
 		unlockbutton = GameObject.Find("unlockbutton");
 		restorebutton = GameObject.Find("restorebutton");
 		
-		bool socialenabled = false;
-		
 		this.finnishb.initiallyDown = Program.languageCode.ToLower().Equals("fi");
 		this.englishb.initiallyDown = Program.languageCode.ToLower().Equals("en");		
 		

@@ -96,7 +96,6 @@ public class OldMelmebexInput : MonoBehaviour
 	
 	private static bool CheckForTouch( MonoBehaviour who, Vector3 position, out RaycastHit hit, out float distance )
 	{
-		bool isGUI = true;
 		distance = float.MaxValue;
 		bool result = false;
 		
@@ -108,7 +107,7 @@ public class OldMelmebexInput : MonoBehaviour
 		{
 			for(int i = 0; i < Camera.allCameras.Length; i++)
 			{
-				if((result = guiTexture.HitTest( position, Camera.allCameras[i] ) == isGUI))
+				if((result = guiTexture.HitTest( position, Camera.allCameras[i] )))
 				{						
 					distance = Mathf.Abs( Vector3.Distance( Camera.allCameras[i].transform.position, guiTexture.transform.position ) );			
 					break;

@@ -60,21 +60,16 @@ public class PainfulThoughts : MonoBehaviour
 	{
 		List<BodyScanProgram.Step> res = new List<BodyScanProgram.Step>();
 		
-		int stepDuration = 15;
-		
 		for(int rr = 0; rr < 3; rr++)
 		{
 			int st = 0;
 			int ng = 0;
-			bool endSt = false;				
 			for(; st < tapSparkles.sparkles.Count; st++)
 			{
 				if(tapSparkles.sparkles[st].good)
 				{
 					continue;
 				}
-				
-				bool emergency = true;
 				
 				bool endNgNow = false;
 				for(int r = 0; r < 2; r++)
@@ -87,7 +82,6 @@ public class PainfulThoughts : MonoBehaviour
 							ng = ngl;
 							res.Add( MakeStep( st ) );
 							res.Add( MakeStep( ng ) );
-							emergency = false;				
 							ng++;
 							break;
 						}

@@ -149,11 +149,11 @@ public class Program : MonoBehaviour
 	
 	internal static Vector3 LerpRotation( Transform transform, Vector3 objective, float t)
 	{
-		Vector3 foo = transform.localRotation.eulerAngles;
+		Vector3 current = transform.localRotation.eulerAngles;
 		
-		float x = Mathf.LerpAngle( foo.x, objective.x, t);
-		float y = Mathf.LerpAngle( foo.y, objective.y, t);
-		float z = Mathf.LerpAngle( foo.z, objective.z, t);
+		float x = Mathf.LerpAngle( current.x, objective.x, t);
+		float y = Mathf.LerpAngle( current.y, objective.y, t);
+		float z = Mathf.LerpAngle( current.z, objective.z, t);
 		
 		return new Vector3(x, y, z);
 	}

@@ -65,17 +65,17 @@ public class TapSparkles : MonoBehaviour
 				float closeness = float.MaxValue;
 				for(int i = 0; i < hits.Length; i++)
 				{
-					Vector3 foo = hits[i].point;
-					Transform bar = hits[i].transform;
+					Vector3 point = hits[i].point;
+					Transform hitTransform = hits[i].transform;
 				
-					if( bar.IsChildOf( this.female ))
+					if( hitTransform.IsChildOf( this.female ))
 					{																				
-						float dist = Vector3.Distance( Camera.main.transform.position, foo );
+						float dist = Vector3.Distance( Camera.main.transform.position, point );
 						
 						if(dist < closeness)
 						{
 							closeness = dist;
-							hitPoint = foo;
+							hitPoint = point;
 							whereIn = hits[i];
 						}
 					}					
@@ -102,22 +102,22 @@ public class TapSparkles : MonoBehaviour
 	
 	private void ClearSparkles( Vector3 hitPoint, float range, bool good, bool bad )
 	{						
-		bool emergency = false;
+		bool removed = false;
 		do
 		{
-			emergency = false;		
+			removed = false;		
 			foreach(Sparkle sparkle in this.sparkles)
 			{
 				if( Vector3.Distance( sparkle.sparkle.transform.position, hitPoint ) < range )
 				{
 					this.sparkles.Remove( sparkle );
 					GameObject.Destroy( sparkle.sparkle );
-					emergency = true;
+					removed = true;
 					break;
 				}
 			}							
 		}
-		while( emergency );	
+		while( removed );	
 	}
 		
 	private void AddSparkles( GameObject prefab, RaycastHit hit, bool good )

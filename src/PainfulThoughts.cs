@@ -60,40 +60,40 @@ public class PainfulThoughts : MonoBehaviour
 	{
 		List<BodyScanProgram.Step> res = new List<BodyScanProgram.Step>();
 		
-		for(int rr = 0; rr < 3; rr++)
+		for(int round = 0; round < 3; round++)
 		{
-			int st = 0;
-			int ng = 0;
-			for(; st < tapSparkles.sparkles.Count; st++)
+			int bad = 0;
+			int nextGood = 0;
+			for(; bad < tapSparkles.sparkles.Count; bad++)
 			{
-				if(tapSparkles.sparkles[st].good)
+				if(tapSparkles.sparkles[bad].good)
 				{
 					continue;
 				}
 				
-				bool endNgNow = false;
-				for(int r = 0; r < 2; r++)
+				bool paired = false;
+				for(int pass = 0; pass < 2; pass++)
 				{
-					for(int ngl = ng; ngl < tapSparkles.sparkles.Count; ngl++)
+					for(int candidate = nextGood; candidate < tapSparkles.sparkles.Count; candidate++)
 					{
-						if(tapSparkles.sparkles[ngl].good)
+						if(tapSparkles.sparkles[candidate].good)
 						{
-							endNgNow = true;
-							ng = ngl;
-							res.Add( MakeStep( st ) );
-							res.Add( MakeStep( ng ) );
-							ng++;
+							paired = true;
+							nextGood = candidate;
+							res.Add( MakeStep( bad ) );
+							res.Add( MakeStep( nextGood ) );
+							nextGood++;
 							break;
 						}
 						
 					}
 					
-					if(endNgNow)
+					if(paired)
 					{
 						break;
 					}
 					
-					ng = 0;				
+					nextGood = 0;				
 				}
 			}		
 		}

@@ -46,7 +46,7 @@ public class UserTouch {
                 tapCount = 0;
                 phase = TouchPhase.Began;
                 if (!touchInstances.ContainsKey(fingerId)) {
-                    instanceid = ic++;
+                    instanceid = nextInstanceId++;
                     touchInstances.Add(fingerId, this);
                 }
             }
@@ -71,7 +71,7 @@ public class UserTouch {
             screenPosition = t.position;
             if (!touchInstances.ContainsKey(fingerId)) {
                 phase = TouchPhase.Began;
-                instanceid = ic++;
+                instanceid = nextInstanceId++;
                 tapCount = 0;
                 touchInstances.Add(fingerId, this);
             }
@@ -150,7 +150,7 @@ public class UserTouch {
     /// <summary>
     /// Instance ids count up from 128 and only ever grow. Unregistered instances keep -1.
     /// </summary>
-    static internal int ic = 128;
+    static internal int nextInstanceId = 128;
     static internal bool mouseUp = true;
 
 	static internal Vector2 previousMousePosition;
@@ -160,10 +160,10 @@ public class UserTouch {
     /// lastInstanceId stops one touch from firing the same object twice.
     /// </summary>
     public class Touchable {
-		public GameObject x;
+		public GameObject gameObject;
 		public int lastInstanceId = -1;
-		public Touchable(GameObject xx) {
-			x = xx;
+		public Touchable(GameObject gameObject) {
+			this.gameObject = gameObject;
 		}
 	}
 
@@ -287,8 +287,8 @@ public class UserTouch {
                 foreach (Touchable tt in touchables) {
                     // Unity's bool test is false for destroyed objects. These are removed after
                     // the loop, since the list cannot change while it is enumerated.
-                    if (tt.x) {
-                        if (tt.x.activeInHierarchy == false)
+                    if (tt.gameObject) {
+                        if (tt.gameObject.activeInHierarchy == false)
                             continue;
 						if (tt.lastInstanceId == t.instanceid)
 							continue;
@@ -297,7 +297,7 @@ public class UserTouch {
                             // Hits beyond 1024 units are ignored.
                             RaycastHit[] hits = Physics.RaycastAll(ray, 1024);
                             for(int i = 0; i < hits.Length; i++) {
-                                if (hits[i].collider.gameObject == tt.x) {
+                                if (hits[i].collider.gameObject == tt.gameObject) {
                                     // Measured to the object's transform, not the hit point. The
                                     // nearest match across all touches and cameras wins.
                                     float d = Vector3.Distance(c.transform.position, hits[i].collider.gameObject.transform.position);
@@ -322,7 +322,7 @@ public class UserTouch {
             nearDetectedTouchable.lastInstanceId = nearDetectingTouch.instanceid;
             // SendMessage by default needs a receiver with an OnTouched method, or Unity logs an
             // error.
-            nearDetectedTouchable.x.SendMessage("OnTouched");
+            nearDetectedTouchable.gameObject.SendMessage("OnTouched");
             nearDetectingTouch.spentForTouchable = true;
         }
 		
@@ -384,18 +384,18 @@ public class UserTouch {
 
             } else {
 
-                int gci = 0;
-                for (; gci < Input.touches.Length; gci++) {
-                    if (Input.touches[gci].fingerId == cur.fingerId) {
+                int touchIndex = 0;
+                for (; touchIndex < Input.touches.Length; touchIndex++) {
+                    if (Input.touches[touchIndex].fingerId == cur.fingerId) {
                         break;
                     }
                 }
 
                 // A finger no longer reported by Unity is treated as ended.
-                if (gci >= Input.touches.Length) {
+                if (touchIndex >= Input.touches.Length) {
                     cur.phase = TouchPhase.Ended;
                 } else {
-                    cur.phase = Input.touches[gci].phase;
+                    cur.phase = Input.touches[touchIndex].phase;
                 }
 
 
@@ -407,12 +407,12 @@ public class UserTouch {
                         break;
                     case TouchPhase.Moved:
                     case TouchPhase.Stationary:
-                        // gci is valid here, since only a found finger can carry Moved or
+                        // touchIndex is valid here, since only a found finger can carry Moved or
                         // Stationary.
-                        cur.deltaScreenPosition = Input.touches[gci].position - cur.screenPosition;
-                        cur.deltaTime = Input.touches[gci].deltaTime;
-                        cur.screenPosition = Input.touches[gci].position;
-                        cur.tapCount = Input.touches[gci].tapCount;
+                        cur.deltaScreenPosition = Input.touches[touchIndex].position - cur.screenPosition;
+                        cur.deltaTime = Input.touches[touchIndex].deltaTime;
+                        cur.screenPosition = Input.touches[touchIndex].position;
+                        cur.tapCount = Input.touches[touchIndex].tapCount;
                       
                         break;
                 }
@@ -547,14 +547,14 @@ public class UserTouch {
                 }
             }
 
-            Vector2 x1 = t1.previousPosition;
-            Vector2 y1 = t1.screenPosition;
+            Vector2 before1 = t1.previousPosition;
+            Vector2 now1 = t1.screenPosition;
 
-            Vector2 x2 = t2.previousPosition;
-            Vector2 y2 = t2.screenPosition;
+            Vector2 before2 = t2.previousPosition;
+            Vector2 now2 = t2.screenPosition;
 
-            float d1 = Vector2.Distance(x1, x2);
-            float d2 = Vector2.Distance(y1, y2);
+            float d1 = Vector2.Distance(before1, before2);
+            float d2 = Vector2.Distance(now1, now2);
 
             // Example: 100 pixels apart before and 80 now gives +20. The order of t1 and t2 does
             // not matter.

@@ -96,7 +96,7 @@ public class ClickButton : MonoBehaviour
 		}
 			
 		this.touchednow = true;
-		this.IsDown = ( StaysDown ? ( IsDown ? false : true ) : true ); 
+		this.IsDown = ( StaysDown ? !IsDown : true ); 
 		
 		if(!StaysDown)
 		{

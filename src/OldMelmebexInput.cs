@@ -54,7 +54,7 @@ public class OldMelmebexInput : MonoBehaviour
 		bool movementtouches = false;
 		bool jump = false;
 		
-		Vector2 v2 = AnalyzeInput( out movementtouches, out jump );
+		AnalyzeInput( out movementtouches, out jump );
 		
 		switch(which.ToLower())
 		{

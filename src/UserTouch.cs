@@ -376,7 +376,7 @@ public class UserTouch {
 
 					// The instance lives up to 0.5 s after the last held frame. A new press within
 					// that time reuses it, so tapCount counts double clicks.
-					if (Time.time - UserTouch.previousMouseDownTime > 0.5F)  {
+					if (Time.time - UserTouch.previousMouseDownTime > SpaceTime.timediff)  {
 						cur.phase = TouchPhase.Ended;
 					}
 

@@ -11,24 +11,24 @@ public class UpDown : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float i = transform.localPosition.y;
+		float height = transform.localPosition.y;
 		if(up)
 		{
 			// Each frame closes 1.5*deltaTime of the remaining gap.
-			i= Mathf.Lerp(i, 2f, (Time.deltaTime*1.5f));
+			height= Mathf.Lerp(height, 2f, (Time.deltaTime*1.5f));
 		}
 		else
 		{
-			i= Mathf.Lerp(i, 0f, (Time.deltaTime*1.5f));
+			height= Mathf.Lerp(height, 0f, (Time.deltaTime*1.5f));
 		}
 		
 		// Easing only approaches 0 and 2, so direction flips just inside them.
-		if(i>1.99){
+		if(height>1.99){
 			up=false;
 		}
-		if(i<.01){
+		if(height<.01){
 			up=true;
 		}
-		transform.localPosition= new Vector3(transform.localPosition.x,i,transform.localPosition.z  );
+		transform.localPosition= new Vector3(transform.localPosition.x,height,transform.localPosition.z  );
 	}
 }
